@@ -1,0 +1,6 @@
+/// <summary>
+/// Declares no members and adds nothing beyond object.
+/// </summary>
+internal class UnusedMarker
+{
+}
