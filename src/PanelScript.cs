@@ -1,10 +1,7 @@
 using System.Data.Common;
 using System.Runtime.CompilerServices;
-using CodeStage.AntiCheat.Examples;
 using CodeStage.AntiCheat.ObscuredTypes;
-using TMPro;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 /// <summary>
