@@ -79,7 +79,7 @@ namespace UnityEngine
         /// <summary>Calls the named method, public or private, on each script of this object.</summary>
         public void SendMessage(string methodName)
         {
-            foreach (Component component in components.ToArray())
+            foreach (Component component in components)
             {
                 if (component is MonoBehaviour)
                 {
