@@ -177,11 +177,11 @@ public class Scene
     private static void Frame()
     {
         Time.deltaTime = Step;
-        foreach (GameObject item in GameObject.All.ToArray())
+        for (int i = 0, count = GameObject.All.Count; i < count; i++)
         {
-            if (item.activeSelf)
+            if (GameObject.All[i].activeSelf)
             {
-                item.SendMessage("Update");
+                GameObject.All[i].SendMessage("Update");
             }
         }
     }
