@@ -56,10 +56,10 @@ public class CreatGame : MonoBehaviour
 
         if (ObscuredPrefs.GetFloat("SHGameBug") < RandomBug)
         {
-            // Integer division runs first, so RPS / 100 is 0 while RPS is under 100 and the
-            // SHGameP bonus adds nothing; e.g. RPS 150 with SHGameP 20 gives (150 + 1*20)/2 = 85.
-            RPS = Mathf.FloorToInt((RPS + RPS / 100 * ObscuredPrefs.GetInt("SHGameP"))/2);
-            RDS = Mathf.FloorToInt((RDS + RDS / 100 * ObscuredPrefs.GetInt("SHGameD"))/2);
+            // SHGameP and SHGameD are percentages; e.g. RPS 150 with SHGameP 20 gives
+            // (150 + 150*20/100)/2 = 90.
+            RPS = Mathf.FloorToInt((RPS + RPS * ObscuredPrefs.GetInt("SHGameP") / 100)/2);
+            RDS = Mathf.FloorToInt((RDS + RDS * ObscuredPrefs.GetInt("SHGameD") / 100)/2);
             // Matches the chosen genre against a roll of 0 to 5 (upper bound exclusive), so about
             // one run in six triples both results.
             if (ObscuredPrefs.GetInt("JanrGame") == Random.Range(0, 6))
@@ -88,8 +88,8 @@ public class CreatGame : MonoBehaviour
 
         else if (ObscuredPrefs.GetFloat("SHGameBug") < 85)
         {
-            RPS = Mathf.FloorToInt((RPS + RPS / 100 * ObscuredPrefs.GetInt("SHGameP"))*1.5f);
-            RDS = Mathf.FloorToInt((RDS + RDS / 100 * ObscuredPrefs.GetInt("SHGameD"))*1.5f);
+            RPS = Mathf.FloorToInt((RPS + RPS * ObscuredPrefs.GetInt("SHGameP") / 100)*1.5f);
+            RDS = Mathf.FloorToInt((RDS + RDS * ObscuredPrefs.GetInt("SHGameD") / 100)*1.5f);
             if (ObscuredPrefs.GetInt("JanrGame") == Random.Range(0, 6))
             {
                 RPS = RPS * 3;
@@ -108,8 +108,8 @@ public class CreatGame : MonoBehaviour
         }
         else
         {
-            RPS = Mathf.FloorToInt(RPS + RPS / 100 * ObscuredPrefs.GetInt("SHGameP"));
-            RDS = Mathf.FloorToInt(RDS + RDS / 100 * ObscuredPrefs.GetInt("SHGameD"));
+            RPS = Mathf.FloorToInt(RPS + RPS * ObscuredPrefs.GetInt("SHGameP") / 100);
+            RDS = Mathf.FloorToInt(RDS + RDS * ObscuredPrefs.GetInt("SHGameD") / 100);
             if (ObscuredPrefs.GetInt("JanrGame") == Random.Range(0, 6))
             {
                 RPS = RPS * 3;
@@ -153,7 +153,8 @@ public class CreatGame : MonoBehaviour
                     ObscuredPrefs.SetInt("MinGame", ObscuredPrefs.GetInt("AllTimeGame") / 60);
                     if (ObscuredPrefs.GetInt("MinGame") > 59)
                     {
-                        ObscuredPrefs.SetInt("ChasGame", ObscuredPrefs.GetInt("ChasGame") / 60);
+                        ObscuredPrefs.SetInt("ChasGame", ObscuredPrefs.GetInt("MinGame") / 60);
+                        ObscuredPrefs.SetInt("SecGame", ObscuredPrefs.GetInt("AllTimeGame") - 60 * ObscuredPrefs.GetInt("MinGame"));
                         ObscuredPrefs.SetInt("MinGame", ObscuredPrefs.GetInt("MinGame") - 60 * ObscuredPrefs.GetInt("ChasGame"));
                     }
                     else
@@ -390,16 +391,17 @@ public class CreatGame : MonoBehaviour
                 Time1 = 1;
                 ObscuredPrefs.SetInt("SecGame", ObscuredPrefs.GetInt("SecGame") - 1);
             }
-            // A negative SecGame borrows a minute and resets to 59.
+            // A negative SecGame borrows a minute and resets to 59; a negative MinGame borrows an
+            // hour the same way while one is left.
             if (ObscuredPrefs.GetInt("SecGame") < 0)
             {
                 ObscuredPrefs.SetInt("MinGame", ObscuredPrefs.GetInt("MinGame") - 1);
                 ObscuredPrefs.SetInt("SecGame", 59);
 
-                if (ObscuredPrefs.GetInt("MinGam") < 0)
+                if (ObscuredPrefs.GetInt("MinGame") < 0 && ObscuredPrefs.GetInt("ChasGame") > 0)
                 {
                     ObscuredPrefs.SetInt("ChasGame", ObscuredPrefs.GetInt("ChasGame") - 1);
-                    ObscuredPrefs.SetInt("MinGam", 59);
+                    ObscuredPrefs.SetInt("MinGame", 59);
                 }
             }
         }

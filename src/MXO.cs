@@ -346,8 +346,7 @@ public class MXO : MonoBehaviour
         Chip.text = ObscuredPrefs.GetInt("Chip").ToString();
         Money2.text = ObscuredPrefs.GetInt("Money").ToString();
         Chip2.text = ObscuredPrefs.GetInt("Chip").ToString();
-        // Shown as XPMax/XPMin, with the threshold first.
-        XP.text = ObscuredPrefs.GetInt("XPMax") + "/" + ObscuredPrefs.GetInt("XPMin");
+        XP.text = ObscuredPrefs.GetInt("XPMin") + "/" + ObscuredPrefs.GetInt("XPMax");
         Lvl.text = ObscuredPrefs.GetInt("XPLvl").ToString();
         Dowlands.text = ObscuredPrefs.GetInt("GameDowlands").ToString();
         Popul.text = ObscuredPrefs.GetInt("GamePopul").ToString();

@@ -207,14 +207,10 @@ public class PanelScript : MonoBehaviour
         NameMenu.text = "Люди";
     }
 
-    /// <summary>
-    /// Closing People or Transport sets the title back to "Меню" rather than "Магазин", unlike the
-    /// other shop categories.
-    /// </summary>
     public void CloseShopPeople()
     {
         ShopPeople.SetActive(false);
-        NameMenu.text = "Меню";
+        NameMenu.text = "Магазин";
     }
 
     public void OpenShopTransport()
@@ -226,7 +222,7 @@ public class PanelScript : MonoBehaviour
     public void CloseShopTransport()
     {
         ShopTransport.SetActive(false);
-        NameMenu.text = "Меню";
+        NameMenu.text = "Магазин";
     }
 
     //MiniGame

@@ -23,8 +23,8 @@ public class Reklama : MonoBehaviour
     
     public void ShopR()
     {
-        // Each call creates a new ad and replaces the reference, so the loaded handler always
-        // shows the most recent one.
+        // Each call destroys the earlier ad, so only the most recent one can load and be shown.
+        ad?.Destroy();
         ad = new InterstitialAd(Shop);
         AdRequest request = new AdRequest.Builder().Build();
         ad.LoadAd(request);
@@ -35,6 +35,7 @@ public class Reklama : MonoBehaviour
 
     public void SkillsR()
     {
+        ad?.Destroy();
         ad = new InterstitialAd(Skills);
         AdRequest request = new AdRequest.Builder().Build();
         ad.LoadAd(request);

@@ -82,7 +82,8 @@ public class Texst : MonoBehaviour
                 if (this.CMon >= 200)
                 {
                     // All work icons share the ClickMoney unit; the monitor uses ClickRazrab.
-                    // Assigning ad replaces the reference to any earlier interstitial.
+                    // The earlier interstitial is destroyed before ad is replaced.
+                    this.ad?.Destroy();
                     this.ad = new InterstitialAd(ClickMoney);
                     AdRequest request = new AdRequest.Builder().Build();
                     this.ad.LoadAd(request);
@@ -131,6 +132,7 @@ public class Texst : MonoBehaviour
                 this.CMon++;
                 if (this.CMon >= 200)
                 {
+                    this.ad?.Destroy();
                     this.ad = new InterstitialAd(ClickMoney);
                     AdRequest request2 = new AdRequest.Builder().Build();
                     this.ad.LoadAd(request2);
@@ -173,6 +175,7 @@ public class Texst : MonoBehaviour
                 this.CMon++;
                 if (this.CMon >= 200)
                 {
+                    this.ad?.Destroy();
                     this.ad = new InterstitialAd(ClickMoney);
                     AdRequest request3 = new AdRequest.Builder().Build();
                     this.ad.LoadAd(request3);
@@ -215,6 +218,7 @@ public class Texst : MonoBehaviour
                 this.CMon++;
                 if (this.CMon >= 200)
                 {
+                    this.ad?.Destroy();
                     this.ad = new InterstitialAd(ClickMoney);
                     AdRequest request4 = new AdRequest.Builder().Build();
                     this.ad.LoadAd(request4);
@@ -257,6 +261,7 @@ public class Texst : MonoBehaviour
                 this.CMon++;
                 if (this.CMon >= 200)
                 {
+                    this.ad?.Destroy();
                     this.ad = new InterstitialAd(ClickMoney);
                     AdRequest request5 = new AdRequest.Builder().Build();
                     this.ad.LoadAd(request5);
@@ -280,6 +285,7 @@ public class Texst : MonoBehaviour
                 this.CRaz++;
                 if (this.CRaz >= 200)
                 {
+                    this.ad?.Destroy();
                     this.ad = new InterstitialAd(ClickRazrab);
                     AdRequest request6 = new AdRequest.Builder().Build();
                     this.ad.LoadAd(request6);

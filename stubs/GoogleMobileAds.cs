@@ -8,6 +8,7 @@ namespace GoogleMobileAds.Api
     public class InterstitialAd
     {
         private readonly string adUnitId;
+        private bool destroyed;
 
         public InterstitialAd(string adUnitId)
         {
@@ -26,6 +27,12 @@ namespace GoogleMobileAds.Api
             Console.WriteLine("interstitial shown: " + adUnitId);
         }
 
+        /// <summary>Releases the ad: a load still on its way no longer raises OnAdLoaded.</summary>
+        public void Destroy()
+        {
+            destroyed = true;
+        }
+
         /// <summary>Raises OnAdLoaded once, on the first frame after the load was asked for.</summary>
         private class AdLoad : MonoBehaviour
         {
@@ -34,7 +41,10 @@ namespace GoogleMobileAds.Api
             private void Update()
             {
                 gameObject.SetActive(false);
-                ad.OnAdLoaded?.Invoke(ad, EventArgs.Empty);
+                if (!ad.destroyed)
+                {
+                    ad.OnAdLoaded?.Invoke(ad, EventArgs.Empty);
+                }
             }
         }
     }

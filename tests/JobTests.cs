@@ -73,7 +73,7 @@ public class JobTests : IDisposable
         Assert.Contains("MXO.CreatComp shown", Start());
         string made = Do("type MXO.NameCompCreat Pixel Forge", "click MXO.NewGame");
         Assert.Contains("MXO.Chip = \"2\"", made);
-        Assert.Contains("MXO.XP = \"200/0\"", made);
+        Assert.Contains("MXO.XP = \"0/200\"", made);
         Assert.Contains("MXO.NameComp = \"Pixel Forge\"", made);
         Assert.Contains("MXO.CreatComp hidden", made);
         Assert.DoesNotContain("MXO.CreatComp shown", Start());
@@ -94,13 +94,13 @@ public class JobTests : IDisposable
     {
         string shown = Start("XPLvl", 1, "XPMax", 200, "XPMin", 230, "Money", 1500000000, "Chip", 4, "GameDowlands", 9,
             "GamePopul", 7, "CreatGame", 3, "XP", 2);
-        foreach (string text in new[] { "MXO.Money = \"1500000000\"", "MXO.Chip = \"4\"", "MXO.XP = \"200/230\"",
+        foreach (string text in new[] { "MXO.Money = \"1500000000\"", "MXO.Chip = \"4\"", "MXO.XP = \"230/200\"",
             "MXO.Dowlands = \"9\"", "MXO.Popul = \"7\"", "MXO.CreatGame = \"Создано игр: 3\"", "MXO.Ochki = \"2\"" })
         {
             Assert.Contains(text, shown);
         }
         string next = Do("wait 0");
-        Assert.Contains("MXO.XP = \"300/30\"", next);
+        Assert.Contains("MXO.XP = \"30/300\"", next);
         Assert.Contains("MXO.Lvl = \"2\"", next);
         Assert.Contains("MXO.Ochki = \"3\"", next);
         Assert.Contains("MXO.Money = \"1000000000\"", next);
@@ -243,7 +243,7 @@ public class JobTests : IDisposable
         Do("click PanelScript.OpenWorks");
         string tapped = Do("tap W1ICON");
         Assert.Contains("MXO.Money = \"1\"", tapped);
-        Assert.Contains("MXO.XP = \"200/1\"", tapped);
+        Assert.Contains("MXO.XP = \"1/200\"", tapped);
         Assert.Contains("popup \"+1\"", tapped);
         Do("click PanelScript.CloseWorks");
         Assert.Contains("W1ICON is hidden", Do("tap W1ICON"));
@@ -290,7 +290,7 @@ public class JobTests : IDisposable
         Assert.Contains("PanelScript.NameMenu = \"Магазин\"", Do("click PanelScript.CloseShopPc"));
         Assert.Contains("PanelScript.ShopMob2 shown", Do("click PanelScript.OpenShopMob2"));
         Assert.Contains("PanelScript.NameMenu = \"Транспорт\"", Do("click PanelScript.OpenShopTransport"));
-        Assert.Contains("PanelScript.NameMenu = \"Меню\"", Do("click PanelScript.CloseShopTransport"));
+        Assert.Contains("PanelScript.NameMenu = \"Магазин\"", Do("click PanelScript.CloseShopTransport"));
         string mini = Do("click PanelScript.OpenMiniGame");
         Assert.Contains("PanelScript.MiniGame shown", mini);
         Assert.Contains("PanelScript.NameMenu = \"Мини-игра\"", mini);
@@ -344,6 +344,12 @@ public class JobTests : IDisposable
         Assert.Equal(1, Pref("CreatGame"));
         Assert.Contains("CreatGame.EndGameCreat hidden", Do("click CreatGame.CloseEGC"));
         Assert.Contains("16 секунд", Do("click CreatGame.OpenGameCreat"));
+        // A bought 100% popularity and downloads bonus doubles a small result (the genre never matches 6).
+        Start("GamePopul", 0, "SHGameBug", 100f, "SHGameP", 100, "SHGameD", 100, "JanrGame", 6);
+        Do("click CreatGame.CRGame");
+        creat = scene.Get<CreatGame>();
+        Assert.InRange(creat.RPS, 20, 34);
+        Assert.InRange(creat.RDS, 40, 58);
     }
 
     [Fact]
