@@ -1,8 +1,6 @@
 using System;
 using CodeStage.AntiCheat.ObscuredTypes;
-using GoogleMobileAds;
 using GoogleMobileAds.Api;
-using GoogleMobileAds.Common;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -23,7 +21,7 @@ public class Texst : MonoBehaviour
     public float ShansMon;
     public float ShansXP;
     public float ShansEndGame;
-    private Animation qw;
+    private Animation tapAnimation;
     public GameObject MoneyGame;
     private InterstitialAd ad;
     private Vector3 worldPos;
@@ -45,7 +43,7 @@ public class Texst : MonoBehaviour
         switch (this.gameObject.name)
         {
             case "W1ICON":
-                this.qw.Play("W1");
+                this.tapAnimation.Play("W1");
                 // The rolls are uniform in 0 to 100 and are compared with the stored percentages.
                 // With SHMoney at 25, money doubles on about a quarter of taps; at 100 or more it
                 // always doubles.
@@ -88,7 +86,7 @@ public class Texst : MonoBehaviour
                     AdRequest request = new AdRequest.Builder().Build();
                     this.ad.LoadAd(request);
                     // Show happens in OnAdLoaded, so nothing appears until the load event arrives.
-                    this.ad.OnAdLoaded += new EventHandler<EventArgs>(this.OnAdLoaded);
+                    this.ad.OnAdLoaded += this.OnAdLoaded;
                     this.CMon = 0;
                 }
                 // The popup lands at random in x from -2 to 2 and y from -1.25 to 2.5 world units.
@@ -97,15 +95,15 @@ public class Texst : MonoBehaviour
                 this.worldPos.y = UnityEngine.Random.Range(-1.25f, 2.5f);
                 // MoneyGame must have a Text in its children. Otherwise GetComponentInChildren
                 // returns null and the next line throws.
-                GameObject obj2 = (GameObject)UnityEngine.Object.Instantiate(this.MoneyGame, this.worldPos, Quaternion.Euler(0f, 0f, 0f));
-                obj2.GetComponentInChildren<Text>().text = "+" + this.mon.ToString();
+                GameObject popup = Instantiate(this.MoneyGame, this.worldPos, Quaternion.identity);
+                popup.GetComponentInChildren<Text>().text = "+" + this.mon.ToString();
                 this.mon = 0;
                 break;
         }
         switch (this.gameObject.name)
         {
             case "W2ICON":
-                this.qw.Play("W2");
+                this.tapAnimation.Play("W2");
                 this.ShansMon = UnityEngine.Random.Range(0f, 100f);
                 this.ShansXP = UnityEngine.Random.Range(0f, 100f);
                 if (ObscuredPrefs.GetFloat("SHMoney") < this.ShansMon)
@@ -134,22 +132,22 @@ public class Texst : MonoBehaviour
                 {
                     this.ad?.Destroy();
                     this.ad = new InterstitialAd(ClickMoney);
-                    AdRequest request2 = new AdRequest.Builder().Build();
-                    this.ad.LoadAd(request2);
-                    this.ad.OnAdLoaded += new EventHandler<EventArgs>(this.OnAdLoaded);
+                    AdRequest request = new AdRequest.Builder().Build();
+                    this.ad.LoadAd(request);
+                    this.ad.OnAdLoaded += this.OnAdLoaded;
                     this.CMon = 0;
                 }
                 this.worldPos.x = UnityEngine.Random.Range(-2f, 2f);
                 this.worldPos.y = UnityEngine.Random.Range(-1.25f, 2.5f);
-                GameObject obj3 = (GameObject)UnityEngine.Object.Instantiate(this.MoneyGame, this.worldPos, Quaternion.Euler(0f, 0f, 0f));
-                obj3.GetComponentInChildren<Text>().text = "+" + this.mon.ToString();
+                GameObject popup = Instantiate(this.MoneyGame, this.worldPos, Quaternion.identity);
+                popup.GetComponentInChildren<Text>().text = "+" + this.mon.ToString();
                     this.mon = 0;
                 break;
         }
         switch (this.gameObject.name)
         {
             case "W3ICON":
-                this.qw.Play("W3");
+                this.tapAnimation.Play("W3");
                 this.ShansMon = UnityEngine.Random.Range(0f, 100f);
                 this.ShansXP = UnityEngine.Random.Range(0f, 100f);
                 if (ObscuredPrefs.GetFloat("SHMoney") < this.ShansMon)
@@ -168,8 +166,7 @@ public class Texst : MonoBehaviour
                 {
                     this.MnojXP = 2;
                 }
-                // 0x10 is 16 money; XP base is 12.
-                this.mon += (0x10 + ObscuredPrefs.GetInt("ClickMoney")) * this.MnojMon;
+                this.mon += (16 + ObscuredPrefs.GetInt("ClickMoney")) * this.MnojMon;
                 ObscuredPrefs.SetInt("Money", ObscuredPrefs.GetInt("Money", 0) + this.mon);
                 ObscuredPrefs.SetInt("XPMin", ObscuredPrefs.GetInt("XPMin", 0) + (12 + ObscuredPrefs.GetInt("ClickXP")) * this.MnojXP);
                 this.CMon++;
@@ -177,22 +174,22 @@ public class Texst : MonoBehaviour
                 {
                     this.ad?.Destroy();
                     this.ad = new InterstitialAd(ClickMoney);
-                    AdRequest request3 = new AdRequest.Builder().Build();
-                    this.ad.LoadAd(request3);
-                    this.ad.OnAdLoaded += new EventHandler<EventArgs>(this.OnAdLoaded);
+                    AdRequest request = new AdRequest.Builder().Build();
+                    this.ad.LoadAd(request);
+                    this.ad.OnAdLoaded += this.OnAdLoaded;
                     this.CMon = 0;
                 }
                 this.worldPos.x = UnityEngine.Random.Range(-2f, 2f);
                 this.worldPos.y = UnityEngine.Random.Range(-1.25f, 2.5f);
-                GameObject obj4 = (GameObject)UnityEngine.Object.Instantiate(this.MoneyGame, this.worldPos, Quaternion.Euler(0f, 0f, 0f));
-                obj4.GetComponentInChildren<Text>().text = "+" + this.mon.ToString();
+                GameObject popup = Instantiate(this.MoneyGame, this.worldPos, Quaternion.identity);
+                popup.GetComponentInChildren<Text>().text = "+" + this.mon.ToString();
                 this.mon = 0;
                 break;
         }
         switch (this.gameObject.name)
         {
             case "W4ICON":
-                this.qw.Play("W4");
+                this.tapAnimation.Play("W4");
                 this.ShansMon = UnityEngine.Random.Range(0f, 100f);
                 this.ShansXP = UnityEngine.Random.Range(0f, 100f);
                 if (ObscuredPrefs.GetFloat("SHMoney") < this.ShansMon)
@@ -211,31 +208,30 @@ public class Texst : MonoBehaviour
                 {
                     this.MnojXP = 2;
                 }
-                // 0x18 is 24 money; 0x12 is 18 XP.
-                this.mon += (0x18 + ObscuredPrefs.GetInt("ClickMoney")) * this.MnojMon;
+                this.mon += (24 + ObscuredPrefs.GetInt("ClickMoney")) * this.MnojMon;
                 ObscuredPrefs.SetInt("Money", ObscuredPrefs.GetInt("Money", 0) + this.mon);
-                ObscuredPrefs.SetInt("XPMin", ObscuredPrefs.GetInt("XPMin", 0) + (0x12 + ObscuredPrefs.GetInt("ClickXP")) * this.MnojXP);
+                ObscuredPrefs.SetInt("XPMin", ObscuredPrefs.GetInt("XPMin", 0) + (18 + ObscuredPrefs.GetInt("ClickXP")) * this.MnojXP);
                 this.CMon++;
                 if (this.CMon >= 200)
                 {
                     this.ad?.Destroy();
                     this.ad = new InterstitialAd(ClickMoney);
-                    AdRequest request4 = new AdRequest.Builder().Build();
-                    this.ad.LoadAd(request4);
-                    this.ad.OnAdLoaded += new EventHandler<EventArgs>(this.OnAdLoaded);
+                    AdRequest request = new AdRequest.Builder().Build();
+                    this.ad.LoadAd(request);
+                    this.ad.OnAdLoaded += this.OnAdLoaded;
                     this.CMon = 0;
                 }
                 this.worldPos.x = UnityEngine.Random.Range(-2f, 2f);
                 this.worldPos.y = UnityEngine.Random.Range(-1.25f, 2.5f);
-                GameObject obj5 = (GameObject)UnityEngine.Object.Instantiate(this.MoneyGame, this.worldPos, Quaternion.Euler(0f, 0f, 0f));
-                obj5.GetComponentInChildren<Text>().text = "+" + this.mon.ToString();
+                GameObject popup = Instantiate(this.MoneyGame, this.worldPos, Quaternion.identity);
+                popup.GetComponentInChildren<Text>().text = "+" + this.mon.ToString();
                 this.mon = 0;
                 break;
         }
         switch (this.gameObject.name)
         {
             case "W5ICON":
-                this.qw.Play("W5");
+                this.tapAnimation.Play("W5");
                 this.ShansMon = UnityEngine.Random.Range(0f, 100f);
                 this.ShansXP = UnityEngine.Random.Range(0f, 100f);
                 if (ObscuredPrefs.GetFloat("SHMoney") < this.ShansMon)
@@ -254,24 +250,23 @@ public class Texst : MonoBehaviour
                 {
                     this.MnojXP = 2;
                 }
-                // 0x20 is 32 money; 0x18 is 24 XP.
-                this.mon += (0x20 + ObscuredPrefs.GetInt("ClickMoney")) * this.MnojMon;
+                this.mon += (32 + ObscuredPrefs.GetInt("ClickMoney")) * this.MnojMon;
                 ObscuredPrefs.SetInt("Money", ObscuredPrefs.GetInt("Money", 0) + this.mon);
-                ObscuredPrefs.SetInt("XPMin", ObscuredPrefs.GetInt("XPMin", 0) + (0x18 + ObscuredPrefs.GetInt("ClickXP")) * this.MnojXP);
+                ObscuredPrefs.SetInt("XPMin", ObscuredPrefs.GetInt("XPMin", 0) + (24 + ObscuredPrefs.GetInt("ClickXP")) * this.MnojXP);
                 this.CMon++;
                 if (this.CMon >= 200)
                 {
                     this.ad?.Destroy();
                     this.ad = new InterstitialAd(ClickMoney);
-                    AdRequest request5 = new AdRequest.Builder().Build();
-                    this.ad.LoadAd(request5);
-                    this.ad.OnAdLoaded += new EventHandler<EventArgs>(this.OnAdLoaded);
+                    AdRequest request = new AdRequest.Builder().Build();
+                    this.ad.LoadAd(request);
+                    this.ad.OnAdLoaded += this.OnAdLoaded;
                     this.CMon = 0;
                 }
                 this.worldPos.x = UnityEngine.Random.Range(-2f, 2f);
                 this.worldPos.y = UnityEngine.Random.Range(-1.25f, 2.5f);
-                GameObject obj6 = (GameObject)UnityEngine.Object.Instantiate(this.MoneyGame, this.worldPos, Quaternion.Euler(0f, 0f, 0f));
-                obj6.GetComponentInChildren<Text>().text = "+" + this.mon.ToString();
+                GameObject popup = Instantiate(this.MoneyGame, this.worldPos, Quaternion.identity);
+                popup.GetComponentInChildren<Text>().text = "+" + this.mon.ToString();
                 this.mon = 0;
                 break;
         }
@@ -280,16 +275,16 @@ public class Texst : MonoBehaviour
             // A monitor tap takes time off SecGame instead of adding money. It has no doubling
             // roll and its own 200-tap ad counter.
             case "Monitor":
-                this.qw.Play("M1");
+                this.tapAnimation.Play("M1");
                 this.ShansEndGame = UnityEngine.Random.Range(0f, 100f);
                 this.CRaz++;
                 if (this.CRaz >= 200)
                 {
                     this.ad?.Destroy();
                     this.ad = new InterstitialAd(ClickRazrab);
-                    AdRequest request6 = new AdRequest.Builder().Build();
-                    this.ad.LoadAd(request6);
-                    this.ad.OnAdLoaded += new EventHandler<EventArgs>(this.OnAdLoaded);
+                    AdRequest request = new AdRequest.Builder().Build();
+                    this.ad.LoadAd(request);
+                    this.ad.OnAdLoaded += this.OnAdLoaded;
                     this.CRaz = 0;
                 }
                 // Worked case: ClickGame 2 takes 3 from SecGame and shows "-3". This code does not
@@ -298,18 +293,18 @@ public class Texst : MonoBehaviour
                 ObscuredPrefs.SetInt("SecGame", ObscuredPrefs.GetInt("SecGame", 0) - this.mon);
                 this.worldPos.x = UnityEngine.Random.Range(-2f, 2f);
                 this.worldPos.y = UnityEngine.Random.Range(-1f, 2.1f);
-                GameObject obj7 = (GameObject)UnityEngine.Object.Instantiate(this.MoneyGame, this.worldPos, Quaternion.Euler(0f, 0f, 0f));
-                obj7.GetComponentInChildren<Text>().text = "-" + this.mon.ToString();
+                GameObject popup = Instantiate(this.MoneyGame, this.worldPos, Quaternion.identity);
+                popup.GetComponentInChildren<Text>().text = "-" + this.mon.ToString();
                 this.mon = 0;
                 break;
         }
     }
     /// <summary>
-    /// Caches the Animation once. Without that component qw stays null and every tap throws on
-    /// Play.
+    /// Caches the Animation once. Without that component tapAnimation stays null and every tap
+    /// throws on Play.
     /// </summary>
     private void Start()
     {
-        this.qw = base.GetComponent<Animation>();
+        this.tapAnimation = GetComponent<Animation>();
     }
 }

@@ -12,9 +12,9 @@ namespace UnityEngine
         public string name;
 
         /// <summary>Clones a GameObject with its components and children.</summary>
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
-            return ((GameObject)original).Clone(original.name + "(Clone)");
+            return (T)(Object)((GameObject)(Object)original).Clone(original.name + "(Clone)");
         }
     }
 
@@ -152,10 +152,7 @@ namespace UnityEngine
 
     public struct Quaternion
     {
-        public static Quaternion Euler(float x, float y, float z)
-        {
-            return new Quaternion();
-        }
+        public static readonly Quaternion identity = new Quaternion();
     }
 
     public static class Mathf
