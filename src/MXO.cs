@@ -165,11 +165,11 @@ public class MXO : MonoBehaviour
     public void OpenSkills()
     {
         Skills.SetActive(true);
-        Skill1.text = string.Concat(ObscuredPrefs.GetInt("SK1"));
-        Skill2.text = string.Concat(ObscuredPrefs.GetInt("SK2"));
-        Skill3.text = string.Concat(ObscuredPrefs.GetInt("SK3"));
-        Skill4.text = string.Concat(ObscuredPrefs.GetInt("SK4"));
-        Skill5.text = string.Concat(ObscuredPrefs.GetInt("SK5"));
+        Skill1.text = ObscuredPrefs.GetInt("SK1").ToString();
+        Skill2.text = ObscuredPrefs.GetInt("SK2").ToString();
+        Skill3.text = ObscuredPrefs.GetInt("SK3").ToString();
+        Skill4.text = ObscuredPrefs.GetInt("SK4").ToString();
+        Skill5.text = ObscuredPrefs.GetInt("SK5").ToString();
         // ss records which skill page is open so that CloseSkills hides the right panel.
         ss = 1;
     }
@@ -177,9 +177,9 @@ public class MXO : MonoBehaviour
     {
         Skills2.SetActive(true);
         Skills.SetActive(false);
-        Skill6.text = string.Concat(ObscuredPrefs.GetInt("SK6"));
-        Skill7.text = string.Concat(ObscuredPrefs.GetInt("SK7"));
-        Skill8.text = string.Concat(ObscuredPrefs.GetInt("SK8"));
+        Skill6.text = ObscuredPrefs.GetInt("SK6").ToString();
+        Skill7.text = ObscuredPrefs.GetInt("SK7").ToString();
+        Skill8.text = ObscuredPrefs.GetInt("SK8").ToString();
         ss = 2;
     }
     public void OpenSK1()
@@ -235,7 +235,7 @@ public class MXO : MonoBehaviour
             ObscuredPrefs.SetInt("XP", ObscuredPrefs.GetInt("XP") - 1);
             ObscuredPrefs.SetInt("SK1", ObscuredPrefs.GetInt("SK1") + 1);
             ObscuredPrefs.SetFloat("SHMoney", ObscuredPrefs.GetFloat("SHMoney") + 0.5f);
-            Skill1.text = string.Concat(ObscuredPrefs.GetInt("SK1"));
+            Skill1.text = ObscuredPrefs.GetInt("SK1").ToString();
         }
     }
     public void SKL2()
@@ -245,7 +245,7 @@ public class MXO : MonoBehaviour
             ObscuredPrefs.SetInt("XP", ObscuredPrefs.GetInt("XP") - 1);
             ObscuredPrefs.SetInt("SK2", ObscuredPrefs.GetInt("SK2") + 1);
             ObscuredPrefs.SetFloat("SHXP", ObscuredPrefs.GetFloat("SHXP") + 0.5f);
-            Skill2.text = string.Concat(ObscuredPrefs.GetInt("SK2"));
+            Skill2.text = ObscuredPrefs.GetInt("SK2").ToString();
         }
     }
     public void SKL3()
@@ -262,7 +262,7 @@ public class MXO : MonoBehaviour
                 ObscuredPrefs.SetInt("SKK3", 0);
                 ObscuredPrefs.SetInt("SHGameD", ObscuredPrefs.GetInt("SHGameD") + 1);
             }
-            Skill3.text = string.Concat(ObscuredPrefs.GetInt("SK3"));
+            Skill3.text = ObscuredPrefs.GetInt("SK3").ToString();
         }
     }
     public void SKL4()
@@ -277,7 +277,7 @@ public class MXO : MonoBehaviour
                 ObscuredPrefs.SetInt("SKK4", 0);
                 ObscuredPrefs.SetInt("SHGameP", ObscuredPrefs.GetInt("SHGameP") + 1);
             }
-            Skill4.text = string.Concat(ObscuredPrefs.GetInt("SK4"));
+            Skill4.text = ObscuredPrefs.GetInt("SK4").ToString();
         }
     }
     public void SKL5()
@@ -292,7 +292,7 @@ public class MXO : MonoBehaviour
                 ObscuredPrefs.SetInt("SKK5", 0);
                 ObscuredPrefs.SetInt("ClickGame", ObscuredPrefs.GetInt("ClickGame") + 1);
             }
-            Skill5.text = string.Concat(ObscuredPrefs.GetInt("SK5"));
+            Skill5.text = ObscuredPrefs.GetInt("SK5").ToString();
         }
     }
     public void SKL6()
@@ -302,7 +302,7 @@ public class MXO : MonoBehaviour
             ObscuredPrefs.SetInt("XP", ObscuredPrefs.GetInt("XP") - 1);
             ObscuredPrefs.SetInt("SK6", ObscuredPrefs.GetInt("SK6") + 1);
             ObscuredPrefs.SetFloat("SHGameBug", ObscuredPrefs.GetFloat("SHGameBug") + 0.5f);
-            Skill6.text = string.Concat(ObscuredPrefs.GetInt("SK6"));
+            Skill6.text = ObscuredPrefs.GetInt("SK6").ToString();
         }
     }
     public void SKL7()
@@ -319,7 +319,7 @@ public class MXO : MonoBehaviour
                 ObscuredPrefs.SetInt("SKK7", 0);
                 ObscuredPrefs.SetInt("ClickMoney", ObscuredPrefs.GetInt("ClickMoney") + 1);
             }
-            Skill7.text = string.Concat(ObscuredPrefs.GetInt("SK7"));
+            Skill7.text = ObscuredPrefs.GetInt("SK7").ToString();
         }
     }
     public void SKL8()
@@ -334,7 +334,7 @@ public class MXO : MonoBehaviour
                 ObscuredPrefs.SetInt("SKK8", 0);
                 ObscuredPrefs.SetInt("ClickXP", ObscuredPrefs.GetInt("ClickXP") + 1);
             }
-            Skill8.text = string.Concat(ObscuredPrefs.GetInt("SK8"));
+            Skill8.text = ObscuredPrefs.GetInt("SK8").ToString();
         }
     }
 
@@ -376,12 +376,12 @@ public class MXO : MonoBehaviour
             // app closed does not count down.
             B1 -= Time.deltaTime;
             // Written every frame so that Start can resume the cooldown.
-            ObscuredPrefs.SetInt("Timer1", (int)System.Math.Floor(B1));
+            ObscuredPrefs.SetInt("Timer1", Mathf.FloorToInt(B1));
         }
         if (B2 > 0)
         {
             B2 -= Time.deltaTime;
-            ObscuredPrefs.SetInt("Timer2", (int)System.Math.Floor(B2));
+            ObscuredPrefs.SetInt("Timer2", Mathf.FloorToInt(B2));
         }
     }
 }
