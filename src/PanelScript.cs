@@ -1,5 +1,3 @@
-using System.Data.Common;
-using System.Runtime.CompilerServices;
 using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
 using UnityEngine.UI;
@@ -145,7 +143,7 @@ public class PanelScript : MonoBehaviour
         NameMenu.text = "Магазин";
         // Refreshes the greyed-out state of purchased items every time the shop opens, so
         // purchases made since it was last opened are reflected.
-        Button();
+        DisableBoughtButtons();
         INF.SetActive(false);
     }
 
@@ -384,7 +382,7 @@ public class PanelScript : MonoBehaviour
     /// purchase count and are bought in array order, so the first N buttons are greyed out. People
     /// items each have their own 0/1 flag.
     /// </summary>
-    private void Button()
+    private void DisableBoughtButtons()
     {
         // The count must not exceed the array length, or the indexing throws. Only Mobile, Home,
         // PC and Transport are handled this way.

@@ -1,10 +1,7 @@
 using UnityEngine;
-using UnityEngine.UI;
 
 using GoogleMobileAds.Api;
 using System;
-
-using CodeStage.AntiCheat.ObscuredTypes;
 
 /// <summary>
 /// Loads a full-screen interstitial ad when the Shop or Skills screen opens, and shows it as soon

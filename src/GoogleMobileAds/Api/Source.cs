@@ -1,8 +1,6 @@
 using GoogleMobileAds.Api;
-using GoogleMobileAds.Common;
 using System;
 using System.Collections.Generic;
-using UnityEngine;
 
 namespace GoogleMobileAds.Api
 {
